@@ -105,6 +105,16 @@ public class AssetsController : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows the loaded goods and, on a wheat-transport level, the place to sell them.
+    /// </summary>
+    public void AssetsLoadAnimation()
+    {
+        gController.truckAssets.SetActive(true);
+        if (gController.SelectedLevelInfo.wheatTransport)
+            gController.SellCityPlaceWheat.SetActive(true);
+    }
+
+    /// <summary>
     /// Egg loading cutscene is chained through timed invokes: part 1 for 5.9 s, part 2 for 4.5 s,
     /// then the normal view is restored.
     /// </summary>

@@ -157,6 +157,7 @@ public class GamePlayController : MonoBehaviour
 
 	public virtual void SelectingVehicle (int index)
 	{
+		CancelInvoke ("Stoppingehicle");
 		SelectingVehicleHelp (index);
 	}
 
@@ -263,8 +264,8 @@ public class GamePlayController : MonoBehaviour
 
 	public virtual void DisSelectingVehicle ()
 	{
-		// Repeats every 0.1 s until cancelled, holding the vehicle at full reverse input; nothing
-		// in this class cancels it.
+		// Repeats every 0.1 s, holding the vehicle at full reverse input, until SelectingVehicle
+		// takes a vehicle again.
 		InvokeRepeating ("Stoppingehicle", 0.1f, 0.1f);
 	}
 
@@ -504,9 +505,9 @@ public class GamePlayController : MonoBehaviour
 	public virtual void GameOver ()
 	{
 		GameOverController.SetActive (true);
-		// A lost level also goes through FinalGameComplete, so it shows the complete panel and can
-		// advance the unlock point too.
-		Invoke ("FinalGameComplete", 1f);
+		// A lost level ends as running out of fuel does: nothing is unlocked.
+		GameObject.Find("AdInitializer").SendMessage("ShowGameFaillScreenAddNonStatic");
+		Time.timeScale = 0.000001f;
 	}
 
 	public virtual void OutOfFuel ()

@@ -23,8 +23,16 @@ public class HelpController : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// Shows the objective the first time only; GameConstants.ResetAll brings it back.
+    /// </summary>
     public void FirstTimeShowObjectiveHelp()
     {
+        if (PlayerPrefs.GetInt("FirstTime") == 0)
+        {
+            gPController.ObjectiveMenu.SetActive(true);
+            PlayerPrefs.SetInt("FirstTime", 1);
+        }
     }
 
     public void RaceButton()

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Tractor handle that HullMachineController holds a reference to.
+/// </summary>
+public class TracterHandler : MonoBehaviour
+{
+}
