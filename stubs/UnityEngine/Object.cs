@@ -72,7 +72,8 @@ namespace UnityEngine
 		public GameObject (string name)
 		{
 			this.name = name;
-			transform = (Transform)AddComponent (typeof(Transform));
+			transform = new Transform { gameObject = this };
+			components.Add (transform);
 			Host.Register (this);
 		}
 
