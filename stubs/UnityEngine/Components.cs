@@ -149,7 +149,8 @@ namespace UnityEngine
 
 		public void Clear ()
 		{
-			vertices = normals = null;
+			vertices = null;
+			normals = null;
 			tangents = null;
 			triangles = null;
 			colors = null;

@@ -142,8 +142,7 @@ namespace UnityEngine
 			Time.deltaTime = Step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour behaviour in Running ()) {
-				if (!behaviour.awoken)
-					Wake (behaviour);
+				Wake (behaviour);
 				if (!behaviour.started) {
 					behaviour.started = true;
 					Safely (() => Call (behaviour, "Start", NoArgument));
