@@ -205,8 +205,8 @@ public class DrillMachineController : MonoBehaviour
         MaxFarmStatus = gController.SelectedLevelInfo.MinCropsToDrill;
         FarmStatus();
         Debug.Log("CropsCultivated " + CurrentFarmStatus + " min crops to Cultivate " + MaxFarmStatus);
-        // Every crop past the threshold queues another completion call.
-        if (CurrentFarmStatus >= MaxFarmStatus)
+        // Only the first crop at or past the threshold queues the completion call.
+        if (CurrentFarmStatus >= MaxFarmStatus && CurrentFarmStatus - 1 < MaxFarmStatus)
         {
             gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
             Invoke("DrillGameCompleted", 1f);

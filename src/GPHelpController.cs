@@ -55,7 +55,7 @@ public class GPHelpController : MonoBehaviour
 
     public void HelpMenuHide()
     {
-        HelpMenu.SetActive(true);
+        HelpMenu.SetActive(false);
         HelpBtn.SetActive(true);
         CloseBtn.SetActive(false);
     }

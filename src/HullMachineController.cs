@@ -224,10 +224,10 @@ public class HullMachineController : MonoBehaviour
                 // by one step.
                 CurrentFarmStatus = (int)TimeSpendOnTractorizing;
                 MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
+                float spentBefore = TimeSpendOnTractorizing;
                 TimeSpendOnTractorizing += tamp;
-                // Once past MinHullTime, every later cultivating step queues another completion
-                // call.
-                if (TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
+                // Only the step that passes MinHullTime queues the completion call.
+                if (spentBefore <= gController.SelectedLevelInfo.MinHullTime && TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
                 {
                     gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
                     Invoke("HullGameCompleted", 1.0f);

@@ -361,13 +361,20 @@ public class GamePlayTests
 		Host.Run (1);
 		Assert.Equal (0.4f, Named ("HullStatusBar").transform.localScale.x);
 		Touch ("Cultivator", "Field1");
-		Host.Run (0.3f);
-		Assert.Equal (Congratulations, Objective);
-		Send ("Plough", "HullAttachBtnClick");
-		Assert.Same (Named ("Machines").transform, plough.transform.parent);
-		Assert.False (plough.isHullDown);
-		Host.Run (2.1f);
-		Assert.True (Active ("GameComplete"));
+		// Steps past the minimum, and time going on after it, still complete the level once.
+		string output = Output (() => {
+			Host.Run (0.3f);
+			Assert.Equal (Congratulations, Objective);
+			Send ("Plough", "HullAttachBtnClick");
+			Assert.Same (Named ("Machines").transform, plough.transform.parent);
+			Assert.False (plough.isHullDown);
+			Host.Run (2.1f);
+			Assert.True (Active ("GameComplete"));
+			Send ("GamePlay", "PausedClick");
+			Send ("GamePlay", "ResumedClick");
+			Host.Run (0.5f);
+		});
+		Assert.Single (output.Split ("ShowGameCompleteScreenAddNonStatic asked for").Skip (1));
 	}
 
 	[Fact]
