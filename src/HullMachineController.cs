@@ -227,7 +227,7 @@ public class HullMachineController : MonoBehaviour
                 float spentBefore = TimeSpendOnTractorizing;
                 TimeSpendOnTractorizing += tamp;
                 // Only the step that passes MinHullTime queues the completion call.
-                if (spentBefore <= gController.SelectedLevelInfo.MinHullTime && TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
+                if (spentBefore <= MaxFarmStatus && TimeSpendOnTractorizing > MaxFarmStatus)
                 {
                     gController.ObjectiveText.text = "Congratulations . . . Level Upgraded ";
                     Invoke("HullGameCompleted", 1.0f);
