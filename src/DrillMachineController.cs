@@ -35,7 +35,6 @@ public class DrillMachineController : MonoBehaviour
 
     public void Start()
     {
-        bool isTrue = true;
         isDrillAttach = false;
         isDrillDown = false;
         drillAttachBtn.SetActive(false);
@@ -44,7 +43,7 @@ public class DrillMachineController : MonoBehaviour
         close.SetActive(false);
         open.SetActive(false);
         gController.SelectedLevelInfo.EmptyCrops.SetActive(false);
-        if (gController.SelectedLevelInfo.doesDrill == isTrue)
+        if (gController.SelectedLevelInfo.doesDrill)
         {
             gController.SelectedLevelInfo.EmptyCrops.SetActive(true);
             statusBar.GetComponent<Image>().color = new Color(1f, 1f, 0, 1f);
@@ -68,21 +67,20 @@ public class DrillMachineController : MonoBehaviour
 
     public void OnTriggerStay(Collider other)
     {
-        bool isTrue = true;
         Debug.Log("OnTriggerStay");
         // The attach button shows only while the tractor attacher is inside and nothing is
         // attached yet.
-        if (!(isDrillAttach) && (other.gameObject.CompareTag("TAttacher")) == isTrue)
+        if (!(isDrillAttach) && other.gameObject.CompareTag("TAttacher"))
         {
             drillAttachBtn.SetActive(true);
             close.SetActive(true);
             open.SetActive(false);
             
-            if(gController.SelectedLevelInfo.doesDrill == isTrue)
+            if(gController.SelectedLevelInfo.doesDrill)
                 statusControll.SetActive(true);
         }
         // Crops count only while the drill is lowered.
-        if (other.gameObject.CompareTag("DrillCrop") == isTrue && isDrillDown)
+        if (other.gameObject.CompareTag("DrillCrop") && isDrillDown)
         {
             DrillCrops(other.gameObject);
             other.transform.GetChild(0).gameObject.SetActive(true);
@@ -98,11 +96,10 @@ public class DrillMachineController : MonoBehaviour
     }
     public void OnTriggerExit(Collider other)
     {
-        bool isTrue = true;
-        if (!(isDrillAttach) && (other.gameObject.CompareTag("TAttacher")) == isTrue)
+        if (!(isDrillAttach) && other.gameObject.CompareTag("TAttacher"))
         {
             drillAttachBtn.SetActive(false);
-            if (gController.SelectedLevelInfo.doesDrill == isTrue)
+            if (gController.SelectedLevelInfo.doesDrill)
                 statusControll.SetActive(false);
         }
     }

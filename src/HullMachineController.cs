@@ -37,8 +37,6 @@ public class HullMachineController : MonoBehaviour
     }
     public void Start()
     {
-        bool isTrue = true;
-        int startStatus = 0;
         close.SetActive(false);
         open.SetActive(false);
         isHullAttach = false;
@@ -52,16 +50,16 @@ public class HullMachineController : MonoBehaviour
         Invoke("HullTankReset", 0.5f);
         if (DestroyParticl)
             DestroyParticl.SetActive(false);
-        if (gController.SelectedLevelInfo.doesHull == isTrue)
+        if (gController.SelectedLevelInfo.doesHull)
         {
             Debug.Log("Selected Level doesHull");
             Debug.Log(gController.SelectedLevelInfo.Field + "Field name");
             gController.SelectedLevelInfo.Field.SetActive(true);
             gController.isTruckDriveModeEnabled = true;
             // Bar starts empty; MinHullTime becomes the target in place of the default 100.
-            CurrentFarmStatus = (int)startStatus;
+            CurrentFarmStatus = 0;
             MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
-            statusBar.transform.localScale = new Vector3((float)CurrentFarmStatus, 1f, 1f);
+            statusBar.transform.localScale = new Vector3(CurrentFarmStatus, 1f, 1f);
         }
     }
 
@@ -71,13 +69,12 @@ public class HullMachineController : MonoBehaviour
     /// </summary>
     public void OnTriggerStay(Collider other)
     {
-        bool isTrue = true;
-        if (!(isHullAttach) && (other.gameObject.CompareTag("TAttacher")) == isTrue)
+        if (!(isHullAttach) && other.gameObject.CompareTag("TAttacher"))
         {
             hullAttachBtn.SetActive(true);
             close.SetActive(true);
             open.SetActive(false);
-            if(gController.SelectedLevelInfo.doesHull == isTrue)
+            if(gController.SelectedLevelInfo.doesHull)
                 statusBarControll.SetActive(true);
         }
         // Moving the particle object under the current material makes the effect play where the
@@ -92,11 +89,10 @@ public class HullMachineController : MonoBehaviour
 
     public void OnTriggerExit(Collider other)
     {
-        bool isTrue = true;
-        if (!(isHullAttach) && (other.gameObject.CompareTag("TAttacher")) == isTrue)
+        if (!(isHullAttach) && other.gameObject.CompareTag("TAttacher"))
         {
             hullAttachBtn.SetActive(false);
-             if(gController.SelectedLevelInfo.doesHull == isTrue)
+             if(gController.SelectedLevelInfo.doesHull)
                 statusBarControll.SetActive(false);
         }
     }
@@ -207,15 +203,14 @@ public class HullMachineController : MonoBehaviour
     /// </summary>
     public void FixedUpdate()
     {
-        bool isTrue = true;
-        if (gController.SelectedLevelInfo.doesHull == isTrue)
+        if (gController.SelectedLevelInfo.doesHull)
         {
             Debug.Log("Fixed Update hull calling");
             // Speed times step time is distance; 5 m/s over a 0.02 s step adds 0.1.
-            float tamp= Tractor.GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime;
+            float distance = Tractor.GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime;
             // Requires an object tagged Cultivator with a Cultivate component on plough levels.
-            GameObject CultiVator = GameObject.FindGameObjectWithTag("Cultivator");
-            Cultivate cult = CultiVator.GetComponent(typeof(Cultivate)) as Cultivate;
+            GameObject cultivator = GameObject.FindGameObjectWithTag("Cultivator");
+            Cultivate cult = cultivator.GetComponent(typeof(Cultivate)) as Cultivate;
             if (cult.isCultivating == true)
             {
                 if (PlayerPrefs.GetInt("LevelNo") == 1)
@@ -225,7 +220,7 @@ public class HullMachineController : MonoBehaviour
                 CurrentFarmStatus = (int)TimeSpendOnTractorizing;
                 MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
                 float spentBefore = TimeSpendOnTractorizing;
-                TimeSpendOnTractorizing += tamp;
+                TimeSpendOnTractorizing += distance;
                 // Only the step that passes MinHullTime queues the completion call.
                 if (spentBefore <= MaxFarmStatus && TimeSpendOnTractorizing > MaxFarmStatus)
                 {
