@@ -65,15 +65,15 @@ public class ArrowControl : MonoBehaviour
             {
                 // Rounding to two places means 0.054 becomes 0.05 and counts as settled, so value
                 // snaps to zero instead of oscillating around it.
-                float tamp = value * 100;
-                tamp = Mathf.Round(tamp) / 100;
+                float rounded = value * 100;
+                rounded = Mathf.Round(rounded) / 100;
 
 
 
-                if (tamp > 0.05f || tamp < -0.05f)
+                if (rounded > 0.05f || rounded < -0.05f)
                 {
-                    if (tamp > 0.05f) value -= Time.deltaTime;
-                    if (tamp < -0.05f) value += Time.deltaTime;
+                    if (rounded > 0.05f) value -= Time.deltaTime;
+                    if (rounded < -0.05f) value += Time.deltaTime;
                 }
                 else
                 {
