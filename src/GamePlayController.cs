@@ -487,8 +487,7 @@ public class GamePlayController : MonoBehaviour
 	public virtual void FinalGameComplete ()
 	{
 		lockFrom=PlayerPrefs.GetInt("lockFrom");
-		int unlockfrom = LevelNo;
-		if(lockFrom<=unlockfrom && unlockfrom<(PlayerPrefs.GetInt("TotalLevels")-1))
+		if(lockFrom<=LevelNo && LevelNo<(PlayerPrefs.GetInt("TotalLevels")-1))
 		{
 			lockFrom++;
 			PlayerPrefs.SetInt("lockFrom",lockFrom);	
